@@ -1,0 +1,150 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace Library
+{
+    public class Logger_Debug : Logger
+    {
+
+        public override void Print(string message)
+        {
+            //NOP
+        }
+    }
+    public class Logger_MessageBox : Logger
+    {
+
+        public override void Print(string message)
+        {
+            MessageBox.Show(message, "", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+    }
+    public class Histogram
+    {
+        System.Collections.Generic.Dictionary<System.Drawing.Color, int> _histogram;
+        public Histogram()
+        {
+
+        }
+        public Histogram(string path)
+        {
+            try
+            {
+                System.Drawing.Bitmap bitbit = new System.Drawing.Bitmap(path);
+
+                _histogram = new System.Collections.Generic.Dictionary<System.Drawing.Color, int>();
+
+                for (int x = 0; x < bitbit.Width; x++)
+                {
+                    for (int y = 0; y < bitbit.Height; y++)
+                    {
+
+                        System.Drawing.Color pixel = bitbit.GetPixel(x, y);
+
+                        if (_histogram.ContainsKey(pixel))
+                        {
+                            _histogram[pixel] = _histogram[pixel] + 1;
+                        }
+                        else
+                        {
+                            _histogram.Add(pixel, 1);
+                        }
+                    }
+                }
+            }
+            catch
+            {
+            }
+        }
+
+        public System.Collections.Generic.Dictionary<System.Drawing.Color, int> Get()
+        {
+            return _histogram;
+        }
+
+        public bool HasMoreColors(string path, int treshold)
+        {
+            try
+            {
+                System.Drawing.Bitmap bitbit = new System.Drawing.Bitmap(path);
+
+                _histogram = new System.Collections.Generic.Dictionary<System.Drawing.Color, int>();
+
+                for (int x = 0; x < bitbit.Width; x++)
+                {
+                    for (int y = 0; y < bitbit.Height; y++)
+                    {
+
+                        System.Drawing.Color pixel = bitbit.GetPixel(x, y);
+
+                        if (_histogram.ContainsKey(pixel))
+                        {
+                            _histogram[pixel] = _histogram[pixel] + 1;
+                        }
+                        else
+                        {
+                            _histogram.Add(pixel, 1);
+                        }
+
+                        if (_histogram.Count > treshold)
+                        {
+                            return true;
+                        }
+                    }
+                }
+            }
+            catch
+            {
+            }
+
+            return false;
+        }
+    }
+    public abstract class Logger
+    {
+        public abstract void Print(string message);
+    }
+    public class Logger_TextBox : Logger
+    {
+        TextBox _tb;
+        public Logger_TextBox(TextBox tb)
+        {
+            this._tb = tb;
+        }
+
+        public override void Print(string message)
+        {
+            _tb.AppendText(Environment.NewLine);
+            _tb.AppendText(message);
+        }
+    }
+    public class Logger_TxtFile : Logger
+    {
+        string _path;
+        bool threadLock;
+
+        public Logger_TxtFile(string path)
+        {
+            _path = path;
+        }
+        public override void Print(string message)
+        {
+            try
+            {
+                if (!threadLock)
+                {
+                    threadLock = true;
+                    File.AppendAllText(_path, DateTime.Now.ToString() + ": " + message + Environment.NewLine);
+                    threadLock = false;
+                }
+
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.GetType().ToString());
+                MessageBox.Show(ex.ToString());
+            }
+        }
+    }
+}

@@ -1,0 +1,5 @@
+namespace License
+{
+    public class InvalidPCError: ActivationError
+    { }
+}

@@ -1,0 +1,7 @@
+namespace License
+{
+    public class NullResponseError: ActivationError
+    {
+
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.IO;
+using ZWTraffic.Base;
+
+namespace ZWTraffic.Vertical.T6
+{
+	public struct T6_cfg { public double szerokosc, zaokraglenie, odsuniecie; };
+
+	class T6_cfgs
+	{
+		public static T6_cfg Get(string group)
+		{
+			foreach (string line in wczytajPlik())
+			{
+				string[] part = line.Split(',');
+				if (part[0] == group)
+				{
+					return new T6_cfg()
+					{
+						szerokosc = double.Parse(part[1]),
+						zaokraglenie = double.Parse(part[2]),
+						odsuniecie = double.Parse(part[3])
+					};
+				}
+			}
+			return new T6_cfg();
+		}
+
+		private static string[] wczytajPlik()
+		{
+			return File.ReadAllLines(ZWTraffic_App.ConfigsPath + @"\T-6.ini");
+		}
+	}
+}
