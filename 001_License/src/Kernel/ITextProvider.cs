@@ -1,0 +1,7 @@
+namespace Library
+{
+    public interface ITextProvider
+    {
+        string get(string ID);
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace License
+{
+    public class ActivationError : Exception
+    {
+    }
+}

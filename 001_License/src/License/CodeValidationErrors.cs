@@ -1,0 +1,10 @@
+namespace License
+{
+    public class EmptyCodeError : CodeError
+    {
+    }
+
+    public class InvalidCodeError : CodeError
+    {
+    }
+}
