@@ -10,9 +10,9 @@ namespace ZWTraffic.Vertical.OppositeSign
 {
     class OppositeSignE
     {
-        private static ZwSoft.ZwCAD.ApplicationServices.Document doc = ZwSoft.ZwCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
-        private static ZwSoft.ZwCAD.DatabaseServices.Database db = doc.Database;
-        private static ZwSoft.ZwCAD.EditorInput.Editor ed = doc.Editor;
+        private static ZwSoft.ZwCAD.ApplicationServices.Document doc => ZwSoft.ZwCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
+        private static ZwSoft.ZwCAD.DatabaseServices.Database db => doc.Database;
+        private static ZwSoft.ZwCAD.EditorInput.Editor ed => doc.Editor;
 
         internal static void E17(ZwSoft.ZwCAD.DatabaseServices.BlockReference SV, ZwSoft.ZwCAD.DatabaseServices.Transaction tr)
         {

@@ -1,0 +1,31 @@
+using ZwSoft.ZwCAD.DatabaseServices;
+
+namespace ZWLibrary
+{
+    public interface IBlockInserter
+    {
+        void Insert();
+    }
+
+    /// <summary>
+    /// puts block reference into space
+    /// </summary>
+    public class BlockInserter : IBlockInserter
+    {
+        BlockReference _blockReference;
+        ObjectId _spaceId;
+        Transaction _tr;
+
+        public BlockInserter(BlockReference blockReference, ObjectId spaceId, Transaction tr)
+        {
+            _blockReference = blockReference;
+            _spaceId = spaceId;
+            _tr = tr;
+        }
+
+        public void Insert()
+        {
+            ZWDrawer.Add(_blockReference, _tr, (BlockTableRecord)_tr.GetObject(_spaceId, OpenMode.ForWrite));
+        }
+    }
+}
