@@ -402,14 +402,18 @@ namespace ZwSoft.ZwCAD.DatabaseServices
             IsAnonymous = true;
         }
 
+        /// <summary>a member is held once</summary>
         public void Append(ObjectId id)
         {
-            _ids.Add(id);
+            if (!_ids.Contains(id))
+            {
+                _ids.Add(id);
+            }
         }
 
         public void Append(ObjectIdCollection ids)
         {
-            _ids.AddRange(ids);
+            ids.ForEach(Append);
         }
 
         public ObjectId[] GetAllEntityIds()
