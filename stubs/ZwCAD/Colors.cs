@@ -30,11 +30,5 @@ namespace ZwSoft.ZwCAD.Colors
 
     public struct Transparency
     {
-        public byte Alpha { get; }
-
-        public Transparency(byte alpha)
-        {
-            Alpha = alpha;
-        }
     }
 }

@@ -12,8 +12,7 @@ namespace ZwSoft.ZwCAD.DatabaseServices
     public enum OpenMode
     {
         ForRead,
-        ForWrite,
-        ForNotify
+        ForWrite
     }
 
     public struct Handle
@@ -49,7 +48,6 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         public static bool operator !=(ObjectId a, ObjectId b) => a.Object != b.Object;
         public override bool Equals(object o) => o is ObjectId id && id == this;
         public override int GetHashCode() => Object == null ? 0 : Object.GetHashCode();
-        public override string ToString() => Handle.ToString();
     }
 
     public class ObjectIdCollection : List<ObjectId>
@@ -176,16 +174,8 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         /// <summary>defines block name from the model space of source</summary>
         public ObjectId Insert(string blockName, Database source, bool preserveSourceDatabase)
         {
-            BlockTableRecord btr;
-            if (_blocks.Has(blockName))
-            {
-                btr = (BlockTableRecord)_blocks[blockName].Object;
-            }
-            else
-            {
-                btr = new BlockTableRecord { Name = blockName };
-                _blocks.Add(btr);
-            }
+            BlockTableRecord btr = new BlockTableRecord { Name = blockName };
+            _blocks.Add(btr);
             foreach (ObjectId id in (BlockTableRecord)source._blocks[BlockTableRecord.ModelSpace].Object)
             {
                 btr.AppendEntity((Entity)id.Object.Clone());
@@ -343,12 +333,10 @@ namespace ZwSoft.ZwCAD.DatabaseServices
 
     public struct DBDictionaryEntry
     {
-        public string Key { get; }
         public ObjectId Value { get; }
 
-        internal DBDictionaryEntry(string key, ObjectId value)
+        internal DBDictionaryEntry(ObjectId value)
         {
-            Key = key;
             Value = value;
         }
     }
@@ -376,7 +364,7 @@ namespace ZwSoft.ZwCAD.DatabaseServices
 
         public IEnumerator<DBDictionaryEntry> GetEnumerator()
         {
-            return _items.Where(i => !i.Value.IsErased).Select(i => new DBDictionaryEntry(i.Key, i.Value.ObjectId)).ToList().GetEnumerator();
+            return _items.Where(i => !i.Value.IsErased).Select(i => new DBDictionaryEntry(i.Value.ObjectId)).ToList().GetEnumerator();
         }
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
@@ -387,14 +375,10 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         List<ObjectId> _ids = new List<ObjectId>();
 
         public string Name { get; internal set; }
-        public string Description { get; set; }
-        public bool Selectable { get; set; }
         public bool IsAnonymous { get; private set; }
 
         public Group(string description, bool selectable)
         {
-            Description = description;
-            Selectable = selectable;
         }
 
         public void SetAnonymous()

@@ -17,35 +17,19 @@ namespace ZwSoft.ZwCAD.EditorInput
         OK,
         None,
         Cancel,
-        Error,
-        Keyword
+        Error
     }
 
-    public class Keyword
+    public class KeywordCollection : List<string>
     {
-        public string GlobalName { get; }
-
-        internal Keyword(string name)
-        {
-            GlobalName = name;
-        }
-    }
-
-    public class KeywordCollection : List<Keyword>
-    {
-        public void Add(string globalName)
-        {
-            Add(new Keyword(globalName));
-        }
-
         public string GetDisplayString(bool showNoDefault)
         {
-            return Count == 0 ? "" : " [" + string.Join("/", this.Select(k => k.GlobalName)) + "]";
+            return Count == 0 ? "" : " [" + string.Join("/", this) + "]";
         }
 
         internal string Find(string input)
         {
-            return this.Select(k => k.GlobalName).FirstOrDefault(k => k.Equals(input, StringComparison.OrdinalIgnoreCase));
+            return this.FirstOrDefault(k => k.Equals(input, StringComparison.OrdinalIgnoreCase));
         }
     }
 
@@ -94,12 +78,6 @@ namespace ZwSoft.ZwCAD.EditorInput
 
     public class SelectionTextInputEventArgs : EventArgs
     {
-        public string Input { get; }
-
-        internal SelectionTextInputEventArgs(string input)
-        {
-            Input = input;
-        }
     }
 
     public delegate void SelectionTextInputEventHandler(object sender, SelectionTextInputEventArgs e);
@@ -115,9 +93,9 @@ namespace ZwSoft.ZwCAD.EditorInput
         {
         }
 
-        internal void OnKeyword(string keyword)
+        internal void OnKeyword()
         {
-            KeywordInput?.Invoke(this, new SelectionTextInputEventArgs(keyword));
+            KeywordInput?.Invoke(this, new SelectionTextInputEventArgs());
         }
     }
 
@@ -155,8 +133,6 @@ namespace ZwSoft.ZwCAD.EditorInput
             ss.AddRange(ids.Select(id => new SelectedObject(id)));
             return ss;
         }
-
-        public ObjectId[] GetObjectIds() => this.Select(o => o.ObjectId).ToArray();
     }
 
     public class PromptSelectionResult
@@ -187,26 +163,41 @@ namespace ZwSoft.ZwCAD.EditorInput
             return line?.Trim();
         }
 
-        public PromptPointResult GetPoint(PromptPointOptions options)
+        /// <summary>asks until accept takes the answer (null: it does not); Enter is None, Esc Cancel</summary>
+        T prompt<T>(string message, Func<string, T> accept, string invalid) where T : PromptResult, new()
         {
             while (true)
             {
-                string line = ask(options.Message);
+                string line = ask(message);
                 if (line == null)
                 {
-                    return new PromptPointResult { Status = PromptStatus.Cancel };
+                    return new T { Status = PromptStatus.Cancel };
                 }
                 if (line.Length == 0)
                 {
-                    return new PromptPointResult { Status = PromptStatus.None };
+                    return new T { Status = PromptStatus.None };
                 }
+                T result = accept(line);
+                if (result != null)
+                {
+                    result.Status = PromptStatus.OK;
+                    return result;
+                }
+                WriteMessage("\n" + invalid + "\n");
+            }
+        }
+
+        public PromptPointResult GetPoint(PromptPointOptions options)
+        {
+            return prompt(options.Message, line =>
+            {
                 double[] c = line.Split(',').Select(s => double.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out double v) ? v : double.NaN).ToArray();
                 if ((c.Length == 2 || c.Length == 3) && !c.Any(double.IsNaN))
                 {
-                    return new PromptPointResult { Status = PromptStatus.OK, Value = new Point3d(c[0], c[1], c.Length == 3 ? c[2] : 0) };
+                    return new PromptPointResult { Value = new Point3d(c[0], c[1], c.Length == 3 ? c[2] : 0) };
                 }
-                WriteMessage("\nInvalid point.\n");
-            }
+                return null;
+            }, "Invalid point.");
         }
 
         Entity find(string handle)
@@ -222,46 +213,20 @@ namespace ZwSoft.ZwCAD.EditorInput
 
         public PromptEntityResult GetEntity(PromptEntityOptions options)
         {
-            while (true)
+            return prompt(options.Message, line =>
             {
-                string line = ask(options.Message);
-                if (line == null)
-                {
-                    return new PromptEntityResult { Status = PromptStatus.Cancel };
-                }
-                if (line.Length == 0)
-                {
-                    return new PromptEntityResult { Status = PromptStatus.None };
-                }
                 Entity entity = find(line);
-                if (entity != null)
-                {
-                    return new PromptEntityResult { Status = PromptStatus.OK, ObjectId = entity.ObjectId };
-                }
-                WriteMessage("\n" + (options.RejectMessage ?? "No object found.") + "\n");
-            }
+                return entity == null ? null : new PromptEntityResult { ObjectId = entity.ObjectId };
+            }, options.RejectMessage ?? "No object found.");
         }
 
         public PromptResult GetKeywords(PromptKeywordOptions options)
         {
-            while (true)
+            return prompt(options.Message + options.Keywords.GetDisplayString(true) + ": ", line =>
             {
-                string line = ask(options.Message + options.Keywords.GetDisplayString(true) + ": ");
-                if (line == null)
-                {
-                    return new PromptResult { Status = PromptStatus.Cancel };
-                }
-                if (line.Length == 0)
-                {
-                    return new PromptResult { Status = PromptStatus.None };
-                }
                 string keyword = options.Keywords.Find(line);
-                if (keyword != null)
-                {
-                    return new PromptResult { Status = PromptStatus.OK, StringResult = keyword };
-                }
-                WriteMessage("\nInvalid option keyword.\n");
-            }
+                return keyword == null ? null : new PromptResult { StringResult = keyword };
+            }, "Invalid option keyword.");
         }
 
         /// <summary>handles separated by spaces, line after line, until an empty line; a keyword raises KeywordInput</summary>
@@ -281,10 +246,9 @@ namespace ZwSoft.ZwCAD.EditorInput
                         ? new PromptSelectionResult { Status = PromptStatus.Error }
                         : new PromptSelectionResult { Status = PromptStatus.OK, Value = SelectionSet.FromObjectIds(picked.ToArray()) };
                 }
-                string keyword = options.Keywords.Find(line);
-                if (keyword != null)
+                if (options.Keywords.Find(line) != null)
                 {
-                    options.OnKeyword(keyword);
+                    options.OnKeyword();
                     continue;
                 }
                 foreach (string handle in line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))

@@ -11,24 +11,17 @@ namespace ZwSoft.ZwCAD.DatabaseServices
 {
     public enum Intersect
     {
-        OnBothOperands,
-        ExtendThis,
-        ExtendArgument,
-        ExtendBoth
+        OnBothOperands
     }
 
     public enum HatchPatternType
     {
-        UserDefined,
-        PreDefined,
-        CustomDefined
+        PreDefined
     }
 
     public enum HatchLoopTypes
     {
-        Default = 0,
-        External = 1,
-        Outermost = 16
+        Outermost
     }
 
     public struct Extents3d
@@ -328,7 +321,6 @@ namespace ZwSoft.ZwCAD.DatabaseServices
 
         public double ArrowSize { get; set; }
         public bool EnableDogleg { get; set; }
-        public ObjectId ArrowSymbolId { get; private set; }
 
         public int AddLeaderLine(Point3d point)
         {
@@ -336,9 +328,9 @@ namespace ZwSoft.ZwCAD.DatabaseServices
             return _lines.Count - 1;
         }
 
+        /// <summary>arrows are not drawn</summary>
         public void SetArrowSymbolId(int leaderLineIndex, ObjectId arrowSymbolId)
         {
-            ArrowSymbolId = arrowSymbolId;
         }
 
         public void AddFirstVertex(int leaderLineIndex, Point3d point) => _lines[leaderLineIndex].Insert(0, point);
@@ -369,12 +361,10 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         List<ObjectIdCollection> _loops = new List<ObjectIdCollection>();
 
         public string PatternName { get; private set; }
-        public HatchPatternType PatternType { get; private set; }
         public int NumberOfLoops => _loops.Count;
 
         public void SetHatchPattern(HatchPatternType patternType, string patternName)
         {
-            PatternType = patternType;
             PatternName = patternName;
         }
 

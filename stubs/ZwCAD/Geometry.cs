@@ -42,21 +42,15 @@ namespace ZwSoft.ZwCAD.Geometry
 
         public Point3d TransformBy(Matrix3d m)
         {
-            return m.Apply(X, Y, Z, 1).ToPoint();
+            return m.Apply(X, Y, Z, 1);
         }
 
         public static Point3d operator +(Point3d p, Vector3d v) => new Point3d(p.X + v.X, p.Y + v.Y, p.Z + v.Z);
-        public static Point3d operator -(Point3d p, Vector3d v) => new Point3d(p.X - v.X, p.Y - v.Y, p.Z - v.Z);
         public static Vector3d operator -(Point3d a, Point3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static bool operator ==(Point3d a, Point3d b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
         public static bool operator !=(Point3d a, Point3d b) => !(a == b);
         public override bool Equals(object o) => o is Point3d p && p == this;
         public override int GetHashCode() => X.GetHashCode() ^ Y.GetHashCode() ^ Z.GetHashCode();
-
-        public override string ToString()
-        {
-            return FormattableString.Invariant($"{X},{Y},{Z}");
-        }
     }
 
     public struct Vector3d
@@ -76,7 +70,7 @@ namespace ZwSoft.ZwCAD.Geometry
 
         public Vector3d TransformBy(Matrix3d m)
         {
-            Point3d p = m.Apply(X, Y, Z, 0).ToPoint();
+            Point3d p = m.Apply(X, Y, Z, 0);
             return new Vector3d(p.X, p.Y, p.Z);
         }
 
@@ -112,8 +106,6 @@ namespace ZwSoft.ZwCAD.Geometry
         }
 
         double[] M => _m ?? new double[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
-
-        public static Matrix3d Identity => new Matrix3d(null);
 
         public static Matrix3d Displacement(Vector3d v)
         {
@@ -152,27 +144,14 @@ namespace ZwSoft.ZwCAD.Geometry
             return new Matrix3d(r);
         }
 
-        internal Vector4 Apply(double x, double y, double z, double w)
+        /// <summary>w is 1 for a point, 0 for a vector</summary>
+        internal Point3d Apply(double x, double y, double z, double w)
         {
             double[] m = M;
-            return new Vector4(
+            return new Point3d(
                 m[0] * x + m[1] * y + m[2] * z + m[3] * w,
                 m[4] * x + m[5] * y + m[6] * z + m[7] * w,
                 m[8] * x + m[9] * y + m[10] * z + m[11] * w);
-        }
-
-        internal struct Vector4
-        {
-            double _x, _y, _z;
-
-            public Vector4(double x, double y, double z)
-            {
-                _x = x;
-                _y = y;
-                _z = z;
-            }
-
-            public Point3d ToPoint() => new Point3d(_x, _y, _z);
         }
     }
 

@@ -16,18 +16,12 @@ namespace ZWLibrary
         /// <summary>
         /// path to help file
         /// </summary>
-        public virtual string helppath()
-        {
-            return "";
-        }
+        public abstract string helppath();
 
         /// <summary>
         /// help topic id of the command
         /// </summary>
-        public virtual string helpID()
-        {
-            return cmdname();
-        }
+        public abstract string helpID();
 
         /// <summary>
         /// OK when there is an active drawing to work on
