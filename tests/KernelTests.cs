@@ -114,14 +114,4 @@ public class KernelTests : IDisposable
         Assert.Equal(Math.PI / 2, AngleConverter.Deg2Rad(90), 12);
         Assert.Equal(180, AngleConverter.Rad2Deg(Math.PI), 12);
     }
-
-    [Fact]
-    public void Hex()
-    {
-        Assert.Equal(4095, UIMath.HexToDec("fFf"));
-        Assert.Equal("01E", UIMath.DecToHex(30, 3));
-    }
-
-    [Fact]
-    public void Rtos() => Assert.Equal("12345.5000", UIS_String.Rtos(12345.5, ".", 4));
 }

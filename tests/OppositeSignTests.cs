@@ -97,6 +97,8 @@ public class OppositeSignTests
         Assert.Equal(2, e18.OfType<Polyline>().Count(p => p.ColorIndex == 7));
         Polyline band = e18.OfType<Polyline>().Single(p => p.Layer == "ZWTraffic_Color_255_0_0");
         Assert.True(band.Closed);
+        Assert.Equal("(56.92,5) (95,27.85) (95,50) (90,55) (43.08,55) (5,32.15) (5,10) (10,5)",
+            string.Join(" ", Enumerable.Range(0, band.NumberOfVertices).Select(i => band.GetPoint2dAt(i)).Select(p => FormattableString.Invariant($"({Math.Round(p.X, 2)},{Math.Round(p.Y, 2)})"))));
         Color red = Cad.Get<LayerTableRecord>(Cad.Get<LayerTable>(db.LayerTableId)[band.Layer]).Color;
         Assert.Equal(new byte[] { 255, 0, 0 }, new[] { red.Red, red.Green, red.Blue });
         Hatch hatch = e18.OfType<Hatch>().Single();

@@ -153,7 +153,7 @@ namespace ZwSoft.ZwCAD.DatabaseServices
             return new Point2d(a.Item1.X + t * rx, a.Item1.Y + t * ry);
         }
 
-        /// <summary>the points where this polyline crosses another, in order along this one</summary>
+        /// <summary>the points where this polyline crosses another, by the other's segments in order, along each from its start</summary>
         public void IntersectWith(Entity entityPointer, Intersect intersectType, Point3dCollection points, IntPtr thisGraphicSystemMarker, IntPtr otherGraphicSystemMarker)
         {
             Polyline other = entityPointer as Polyline;
@@ -161,9 +161,9 @@ namespace ZwSoft.ZwCAD.DatabaseServices
             {
                 return;
             }
-            foreach (var s in segments())
+            foreach (var o in other.segments())
             {
-                foreach (Point2d p in other.segments().Select(o => lineCross(s, o, true)).Where(p => p.HasValue).Select(p => p.Value).OrderBy(p => p.GetDistanceTo(s.Item1)))
+                foreach (Point2d p in segments().Select(s => lineCross(s, o, true)).Where(p => p.HasValue).Select(p => p.Value).OrderBy(p => p.GetDistanceTo(o.Item1)))
                 {
                     points.Add(new Point3d(p.X, p.Y, 0));
                 }
