@@ -17,7 +17,7 @@ public class KernelTests : IDisposable
     public void ReadsConfigFile()
     {
         var f = Path.Combine(dir, "c.ini");
-        File.WriteAllLines(f, new[] { "[Main] ; c", "a = 1 ; c", "; b = 2", "u = x=y", "[other]", "a=2", "[MAIN]", "a=3" });
+        File.WriteAllLines(f, new[] { "z=0", "[Main] ; c", "a = 1 ; c", "; b = 2", "u = x=y", "[other]", "a=2", "a=4", "[MAIN]", "a=3" });
         var all = new Config_Reader(f).Configs;
         Assert.Equal(3, all.Count);
         var m = all.Get("main");
@@ -26,6 +26,7 @@ public class KernelTests : IDisposable
         Assert.Equal("1", m[0].AsString("a"));
         Assert.Equal("x=y", m[0].AsString("u"));
         Assert.Equal("3", m[1].AsString("a"));
+        Assert.Equal("4", all.Get("other")[0].AsString("a"));
     }
 
     [Theory]
@@ -76,10 +77,13 @@ public class KernelTests : IDisposable
             var g = new DataGridView { AllowUserToAddRows = false };
             g.Columns.Add(new DataGridViewTextBoxColumn());
             g.Columns.Add(new DataGridViewCheckBoxColumn());
-            g.Rows.Add("abcdef", true);
+            g.Columns.Add(new DataGridViewTextBoxColumn { ReadOnly = true });
+            g.Rows.Add("abcdef", true, "x");
             form.Controls.Add(g);
             form.Show();
             g.CurrentCell = g[1, 0];
+            Assert.False(g.SetCursorPosition(2));
+            g.CurrentCell = g[2, 0];
             Assert.False(g.SetCursorPosition(2));
             g.CurrentCell = g[0, 0];
             Assert.True(g.SetCursorPosition(2));

@@ -74,17 +74,19 @@ public class OppositeSignTests
         Assert.Equal(new[] { "B-25", "B-26" }, members("Description").Select(symbol).OrderBy(s => s));
     }
 
-    [Fact]
-    public void ASignWithoutPairIsLeftAsItIs()
+    [Theory]
+    [InlineData("B-1")]
+    [InlineData("A-1")]
+    public void ASignWithoutPairIsLeftAsItIs(string name)
     {
-        BlockReference sv = sign("B-1", 0);
+        BlockReference sv = sign(name, 0);
 
         string printed = create(sv, false);
 
         Assert.Equal("\nThis sign has no opposite sign.", printed);
         Assert.Equal(sv, sideView());
         Assert.Equal(2, Cad.ModelSpace<Entity>().Count);
-        Assert.Equal("B-1", symbol(members("Description").Single()));
+        Assert.Equal(name, symbol(members("Description").Single()));
     }
 
     [Fact]

@@ -1,3 +1,5 @@
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using Xunit;
 using ZwSoft.ZwCAD.DatabaseServices;
@@ -43,5 +45,25 @@ public class T6Tests
 
         Assert.Equal(2, Cad.ModelSpace<Polyline>().Single().GetStartWidthAt(0));
         Assert.DoesNotContain("Command:", printed);
+    }
+
+    [Fact]
+    public void DecimalWidthReadsTheSameInAPolishCulture()
+    {
+        string ini = ZWTraffic.Base.ZWTraffic_App.ConfigsPath + "\\T-6.ini";
+        string[] shipped = File.ReadAllLines(ini);
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            File.AppendAllLines(ini, new[] { "[Path],1.5,0,0" });
+            CultureInfo.CurrentCulture = new CultureInfo("pl-PL");
+            draw("[Path]", "0,0\n5,5\n\n");
+            Assert.Equal(3, Cad.ModelSpace<Polyline>().Single().GetStartWidthAt(0));
+        }
+        finally
+        {
+            File.WriteAllLines(ini, shipped);
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }

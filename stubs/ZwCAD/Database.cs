@@ -121,7 +121,7 @@ namespace ZwSoft.ZwCAD.DatabaseServices
         }
     }
 
-    public class Database
+    public class Database : IDisposable
     {
         long _nextHandle = 1;
         Dictionary<long, DBObject> _objects = new Dictionary<long, DBObject>();
@@ -148,6 +148,10 @@ namespace ZwSoft.ZwCAD.DatabaseServices
             _groups.Register(this);
             _blocks.Add(new BlockTableRecord { Name = BlockTableRecord.ModelSpace });
             _layers.Add(new LayerTableRecord { Name = "0" });
+        }
+
+        public void Dispose()
+        {
         }
 
         internal long NewHandle(DBObject obj)

@@ -93,7 +93,7 @@ namespace Library
 
         public void Add(string key, string val)
         {
-            _cfg.Add(key, val);
+            _cfg[key] = val;
         }
     }
 }

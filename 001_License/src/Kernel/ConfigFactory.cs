@@ -58,7 +58,7 @@ namespace Library
         void addParam(string l)
         {
             string[] results = l.Split("=".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-            if(results.Length <2)
+            if(results.Length <2 || _active == null)
             {
                 return;
             }

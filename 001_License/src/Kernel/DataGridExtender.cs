@@ -23,6 +23,10 @@ namespace Library
                     grid.BeginEdit(false);
                 }
                 var textBox = grid.EditingControl as TextBox;
+                if (textBox == null)
+                {
+                    return false;
+                }
                 //Set the cursor position
                 textBox.SelectionStart = position;
                 //Set cursor length to zero, it prevents further actions

@@ -31,24 +31,26 @@ namespace Library
         {
             try
             {
-                System.Drawing.Bitmap bitbit = new System.Drawing.Bitmap(path);
-
-                _histogram = new System.Collections.Generic.Dictionary<System.Drawing.Color, int>();
-
-                for (int x = 0; x < bitbit.Width; x++)
+                using (System.Drawing.Bitmap bitbit = new System.Drawing.Bitmap(path))
                 {
-                    for (int y = 0; y < bitbit.Height; y++)
+
+                    _histogram = new System.Collections.Generic.Dictionary<System.Drawing.Color, int>();
+
+                    for (int x = 0; x < bitbit.Width; x++)
                     {
-
-                        System.Drawing.Color pixel = bitbit.GetPixel(x, y);
-
-                        if (_histogram.ContainsKey(pixel))
+                        for (int y = 0; y < bitbit.Height; y++)
                         {
-                            _histogram[pixel] = _histogram[pixel] + 1;
-                        }
-                        else
-                        {
-                            _histogram.Add(pixel, 1);
+
+                            System.Drawing.Color pixel = bitbit.GetPixel(x, y);
+
+                            if (_histogram.ContainsKey(pixel))
+                            {
+                                _histogram[pixel] = _histogram[pixel] + 1;
+                            }
+                            else
+                            {
+                                _histogram.Add(pixel, 1);
+                            }
                         }
                     }
                 }
@@ -67,29 +69,31 @@ namespace Library
         {
             try
             {
-                System.Drawing.Bitmap bitbit = new System.Drawing.Bitmap(path);
-
-                _histogram = new System.Collections.Generic.Dictionary<System.Drawing.Color, int>();
-
-                for (int x = 0; x < bitbit.Width; x++)
+                using (System.Drawing.Bitmap bitbit = new System.Drawing.Bitmap(path))
                 {
-                    for (int y = 0; y < bitbit.Height; y++)
+
+                    _histogram = new System.Collections.Generic.Dictionary<System.Drawing.Color, int>();
+
+                    for (int x = 0; x < bitbit.Width; x++)
                     {
-
-                        System.Drawing.Color pixel = bitbit.GetPixel(x, y);
-
-                        if (_histogram.ContainsKey(pixel))
+                        for (int y = 0; y < bitbit.Height; y++)
                         {
-                            _histogram[pixel] = _histogram[pixel] + 1;
-                        }
-                        else
-                        {
-                            _histogram.Add(pixel, 1);
-                        }
 
-                        if (_histogram.Count > treshold)
-                        {
-                            return true;
+                            System.Drawing.Color pixel = bitbit.GetPixel(x, y);
+
+                            if (_histogram.ContainsKey(pixel))
+                            {
+                                _histogram[pixel] = _histogram[pixel] + 1;
+                            }
+                            else
+                            {
+                                _histogram.Add(pixel, 1);
+                            }
+
+                            if (_histogram.Count > treshold)
+                            {
+                                return true;
+                            }
                         }
                     }
                 }
@@ -122,7 +126,7 @@ namespace Library
     public class Logger_TxtFile : Logger
     {
         string _path;
-        bool threadLock;
+        readonly object threadLock = new object();
 
         public Logger_TxtFile(string path)
         {
@@ -132,11 +136,9 @@ namespace Library
         {
             try
             {
-                if (!threadLock)
+                lock (threadLock)
                 {
-                    threadLock = true;
                     File.AppendAllText(_path, DateTime.Now.ToString() + ": " + message + Environment.NewLine);
-                    threadLock = false;
                 }
 
             }

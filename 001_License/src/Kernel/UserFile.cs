@@ -63,12 +63,12 @@ namespace Library
 
             Dictionary<string, string> result = new Dictionary<string, string>();
             connFile.ForEach(n => {
-                string[] tr = n.Split(separator.ToCharArray());
+                string[] tr = n.Split(new[] { separator }, StringSplitOptions.None);
                 if (tr != null)
                 {
                     if (tr.Length == 2)
                     {
-                        result.Add(tr[0], tr[1]);
+                        result[tr[0]] = tr[1];
                     }
                 }
             });

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using ZWTraffic.Base;
 
@@ -17,9 +18,9 @@ namespace ZWTraffic.Vertical.T6
 				{
 					return new T6_cfg()
 					{
-						szerokosc = double.Parse(part[1]),
-						zaokraglenie = double.Parse(part[2]),
-						odsuniecie = double.Parse(part[3])
+						szerokosc = double.Parse(part[1], CultureInfo.InvariantCulture),
+						zaokraglenie = double.Parse(part[2], CultureInfo.InvariantCulture),
+						odsuniecie = double.Parse(part[3], CultureInfo.InvariantCulture)
 					};
 				}
 			}

@@ -23,6 +23,10 @@ namespace ZWLibrary
         public static void SetAttribute(this BlockReference br, string tag, string value, Transaction tr)
         {
             AttributeReference attribute = br.GetAttribute(tag, tr);
+            if (attribute == null)
+            {
+                return;
+            }
             attribute.UpgradeOpen();
             attribute.TextString = value;
         }

@@ -79,9 +79,11 @@ namespace ZWLibrary
                 blockId = bt[name];
                 return;
             }
-            Database source = new Database(false, true);
-            source.ReadDwgFile(path, FileShare.Read, true, "");
-            blockId = db.Insert(name, source, false);
+            using (Database source = new Database(false, true))
+            {
+                source.ReadDwgFile(path, FileShare.Read, true, "");
+                blockId = db.Insert(name, source, false);
+            }
         }
     }
 }

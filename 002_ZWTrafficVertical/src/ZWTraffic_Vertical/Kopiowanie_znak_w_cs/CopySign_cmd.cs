@@ -54,20 +54,20 @@ namespace Kopiowanie_znaków
             {
                 ids = GroupReader.GetGroups(Promit.ObjectId, tr);
 
+                Group gr;
+                try
+                {
+                    gr = GroupFactory.Get(ids[0]);
+                }
+                catch
+                {
+                    ed.WriteMessage(texts.get("IDS_CopySign_InvalidSelection_error"));
+                    return;
+                }
+                ObjectIdCollection idskopiuj = new ObjectIdCollection(gr.GetAllEntityIds());
+
                 tr.Commit();
             }
-
-            Group gr;
-            try
-            {
-                gr = GroupFactory.Get(ids[0]);
-            }
-            catch
-            {
-                ed.WriteMessage(texts.get("IDS_CopySign_InvalidSelection_error"));
-                return;
-            }
-            ObjectIdCollection idskopiuj = new ObjectIdCollection(gr.GetAllEntityIds());
 
 
             SignFactory VSF = new SignFactory();

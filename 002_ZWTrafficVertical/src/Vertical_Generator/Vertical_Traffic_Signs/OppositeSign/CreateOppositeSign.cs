@@ -52,13 +52,13 @@ namespace ZWTraffic.Vertical.OppositeSign
                 {
                     //searching for alteregos
 
-                    if (ObjSelected.Name.Substring(0, 5) == "E-17a")
+                    if (ObjSelected.Name.StartsWith("E-17a"))
                     {
                         OppositeSignE.E17(ObjSelected, tr);
                         newName = "E-18a";
                         
                     }
-                    else if (ObjSelected.Name.Substring(0, 5) == "E-18a")
+                    else if (ObjSelected.Name.StartsWith("E-18a"))
                     {
                         OppositeSignE.E18(ObjSelected, tr);
                         newName = "E-17a";
@@ -185,7 +185,7 @@ namespace ZWTraffic.Vertical.OppositeSign
                 vectc = vectc.TransformBy(matrix);
 
                 synchronizeAttributes(SV, newSV, vectc, tr);
-                SV.Erase();
+                SVn.Erase();
                 foreach (BlockReference descr in znak.Descriptions)
                 {
                     AttributeReference atrb = descr.GetAttribute("Symbol", tr);
