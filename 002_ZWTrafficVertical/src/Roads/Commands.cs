@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using ZwSoft.ZwCAD.ApplicationServices;
 using ZwSoft.ZwCAD.DatabaseServices;
 using ZwSoft.ZwCAD.EditorInput;
@@ -14,9 +13,9 @@ namespace ZWTraffic.Vertical.T6
 	{
 		public static void Draw(T6_cfg cfg, Library.ITextProvider txts)
 		{
-			double WYSK = (double)new CurrentSettings().DWGScale;
-			double ZAOKR = cfg.szerokosc * WYSK;
-			double SZER = cfg.zaokraglenie * WYSK;
+			double WYSK = new CurrentSettings().DWGScale;
+			double SZER = cfg.szerokosc * WYSK;
+			double ZAOKR = cfg.zaokraglenie * WYSK;
 			double ODSUNIECIE = cfg.odsuniecie * WYSK;
 
 			Document doc = ZwSoft.ZwCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument;
@@ -52,7 +51,7 @@ namespace ZWTraffic.Vertical.T6
 					pL2 = new Polyline();
 					for (int i = 0; i < verts.Count; i++)
 					{
-						pL2.AddVertexAt(i, verts[i], 0.0, ZAOKR, ZAOKR);
+						pL2.AddVertexAt(i, verts[i], 0.0, SZER, SZER);
 					}
 					pL2.Color = ZwSoft.ZwCAD.Colors.Color.FromRgb(0, 0, 0);
 					ms.AppendEntity(pL2);
@@ -69,17 +68,13 @@ namespace ZWTraffic.Vertical.T6
 			{
 				return;
 			}
-			if (SZER > 0)
+			if (ZAOKR > 0)
 			{
 				ResultBuffer rbFILLET = new ResultBuffer();
 				SelectionSet ssFILLET = SelectionSet.FromObjectIds(new ObjectId[] { pL2.Id });
-				NumberFormatInfo nfi = new NumberFormatInfo();
-				nfi.NumberDecimalSeparator = ".";
-				nfi.NumberDecimalDigits = 4;
-				nfi.NumberGroupSeparator = "";
 				rbFILLET.Add(new TypedValue((int)LispDataType.Text, "_FILLET"));
 				rbFILLET.Add(new TypedValue((int)LispDataType.Text, "r"));
-				rbFILLET.Add(new TypedValue((int)LispDataType.Text, Library.UIS_String.Rtos(SZER, ".", 4)));
+				rbFILLET.Add(new TypedValue((int)LispDataType.Text, Library.UIS_String.Rtos(ZAOKR, ".", 4)));
 				rbFILLET.Add(new TypedValue((int)LispDataType.Text, "_FILLET"));
 				rbFILLET.Add(new TypedValue((int)LispDataType.Text, "p"));
 				rbFILLET.Add(new TypedValue((int)LispDataType.SelectionSet, ssFILLET));
