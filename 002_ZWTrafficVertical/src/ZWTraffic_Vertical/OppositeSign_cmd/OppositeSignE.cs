@@ -21,15 +21,15 @@ namespace ZWTraffic.Vertical.OppositeSign
             ZwSoft.ZwCAD.DatabaseServices.LayerTable lt = (ZwSoft.ZwCAD.DatabaseServices.LayerTable)tr.GetObject(db.LayerTableId, ZwSoft.ZwCAD.DatabaseServices.OpenMode.ForRead);
 
             // Tworzenie bloku docelowego
-            String E17_szablon = btr1.Name.Substring(0, 3) + "8" + btr1.Name.Substring(4);
-            if (bt.Has(E17_szablon))
+            String targetBlockName = btr1.Name.Substring(0, 3) + "8" + btr1.Name.Substring(4);
+            if (bt.Has(targetBlockName))
             {
                 return;
             }
             bt.UpgradeOpen();
             ZwSoft.ZwCAD.DatabaseServices.BlockTableRecord btr2 = new ZwSoft.ZwCAD.DatabaseServices.BlockTableRecord
             {
-                Name = E17_szablon,
+                Name = targetBlockName,
                 Origin = btr1.Origin
             };
             bt.Add(btr2);

@@ -1,7 +1,6 @@
 using ZwSoft.ZwCAD.Runtime;
 using ZwSoft.ZwCAD.Geometry;
 using ZwSoft.ZwCAD.DatabaseServices;
-using text = ZWTraffic.Vertical.VTexts;
 using ZwSoft.ZwCAD.EditorInput;
 using ZWTraffic.Vertical.OppositeSign;
 
@@ -14,8 +13,8 @@ namespace ZWTraffic.Vertical
         [CommandMethod(_cmdName)]
         public static void OppositeSign()
         {
-            OppositeSign_cmd OppositeSignTest = new OppositeSign_cmd();
-            OppositeSignTest.Run();
+            OppositeSign_cmd cmd = new OppositeSign_cmd();
+            cmd.Run();
         }
 
         private OppositeSign_cmd() : base(new VTexts())

@@ -24,10 +24,10 @@ namespace ZWTraffic.Vertical.OppositeSign
         {
             Document doc = Application.DocumentManager.MdiActiveDocument;
             Editor ed = doc.Editor;
-            VerticalSign znakNexplorable = new VerticalSign();
+            VerticalSign znak;
             SignFactory factory = new SignFactory();
             Group grupaZnaku;
-            znakNexplorable = factory.createSign(per.ObjectId, texts, null, out grupaZnaku);
+            znak = factory.createSign(per.ObjectId, texts, null, out grupaZnaku);
             
             OppositeSign list = new OppositeSign();
             list.InitiateList();
@@ -72,7 +72,7 @@ namespace ZWTraffic.Vertical.OppositeSign
                 }
                 using (Transaction tr = doc.Database.TransactionManager.StartTransaction())
                 {
-                    alterSideView(null, ObjSelected, znakNexplorable, grupaZnaku, ObjSelected.Name.Substring(0, 5), newName, tr, adding, newName.Substring(0,4)+ObjSelected.Name.Substring(4));
+                    alterSideView(null, ObjSelected, znak, grupaZnaku, ObjSelected.Name.Substring(0, 5), newName, tr, adding, newName.Substring(0,4)+ObjSelected.Name.Substring(4));
 
                     tr.Commit();
                 }
@@ -94,7 +94,7 @@ namespace ZWTraffic.Vertical.OppositeSign
                             {
                                 alterSideView(ZWTraffic.Base.ZWTraffic_App.TemplatesPath +
                                     "\\Vertical traffic signs\\" + typZnakuPrefix + "\\" + list.alter[i] + ".dwg",
-                                    ObjSelected, znakNexplorable, grupaZnaku, ObjSelected.Name, list.alter[i], tr, adding);
+                                    ObjSelected, znak, grupaZnaku, ObjSelected.Name, list.alter[i], tr, adding);
 
                                 tr.Commit();
                                 return;
@@ -109,7 +109,7 @@ namespace ZWTraffic.Vertical.OppositeSign
                             {
                                 alterSideView(ZWTraffic.Base.ZWTraffic_App.TemplatesPath +
                                     "\\Vertical traffic signs\\" + typZnakuPrefix + "\\" + list.original[i] + ".dwg",
-                                    ObjSelected, znakNexplorable, grupaZnaku, ObjSelected.Name, list.original[i], tr, adding);
+                                    ObjSelected, znak, grupaZnaku, ObjSelected.Name, list.original[i], tr, adding);
 
                                 tr.Commit();
                                 return;
@@ -142,7 +142,7 @@ namespace ZWTraffic.Vertical.OppositeSign
 
             BlockReference newSV = null;
 
-            double sigth, sigthx;
+            double signHeight, signWidth;
             Matrix3d matrix;
             Vector3d vector;
             ObjectIdCollection collection = new ObjectIdCollection();
@@ -170,11 +170,11 @@ namespace ZWTraffic.Vertical.OppositeSign
 
            
             newSV.Rotation = 0;
-            sigth = newSV.GeomExtents.MaxPoint.Y - newSV.GeomExtents.MinPoint.Y; // height of the sign
-            sigthx = newSV.GeomExtents.MaxPoint.X - newSV.GeomExtents.MinPoint.X;
+            signHeight = newSV.GeomExtents.MaxPoint.Y - newSV.GeomExtents.MinPoint.Y; // height of the sign
+            signWidth = newSV.GeomExtents.MaxPoint.X - newSV.GeomExtents.MinPoint.X;
             newSV.Rotation = SV.Rotation;
             matrix = Matrix3d.Rotation(SV.Rotation, Vector3d.ZAxis, newSV.Position);
-            vector = new Vector3d(0, 2 * sigth, 0); // vector from main view to alteregos
+            vector = new Vector3d(0, 2 * signHeight, 0); // vector from main view to alteregos
             vector = vector.TransformBy(matrix);
 
             
@@ -202,7 +202,7 @@ namespace ZWTraffic.Vertical.OppositeSign
                 newSV.Position = newSV.Position + vector; // move newSV to its position
                 newSV.Rotation = SV.Rotation + Math.PI;
                 
-                vector = new Vector3d(0, sigth, 0); // vector which allow as to mach sides
+                vector = new Vector3d(0, signHeight, 0); // vector which allow as to mach sides
                 vector=vector.TransformBy(matrix);
                 synchronizeAttributes(SV, newSV, vector, tr);
 
@@ -216,7 +216,7 @@ namespace ZWTraffic.Vertical.OppositeSign
                         ZWLibrary.ZWDrawer.Add(newDescr, tr);
                         newDescr.SetAttribute("Symbol", newName, tr);
                         AttributeReference atrbnew = newDescr.GetAttribute("Symbol", tr);
-                        vector = new Vector3d(-2 * sigthx, sigth, 0).TransformBy(matrix);
+                        vector = new Vector3d(-2 * signWidth, signHeight, 0).TransformBy(matrix);
                         atrbnew.Position = atrbnew.Position + vector;
                         atrbnew.Rotation = atrbnew.Rotation + Math.PI;
                         AttributeReference atrbDescrNew = (AttributeReference)tr.GetObject(newDescr.AttributeCollection[1], OpenMode.ForWrite);
@@ -232,9 +232,9 @@ namespace ZWTraffic.Vertical.OppositeSign
 
                 try
                 {
-                    Group grupa = (Group)tr.GetObject((grupaZnaku).Id, OpenMode.ForWrite);
+                    Group grupa = (Group)tr.GetObject(grupaZnaku.Id, OpenMode.ForWrite);
 
-                    grupa.Append((newSV).Id);
+                    grupa.Append(newSV.Id);
                     grupa.Append(collection);
 
                 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Application = ZwSoft.ZwCAD.ApplicationServices.Core.Application;
 using ZWTraffic.Base;
 
 namespace ZWTraffic.Vertical.OppositeSign
@@ -25,7 +24,6 @@ namespace ZWTraffic.Vertical.OppositeSign
 
         string[] wczytajPlik()
         {
-            var ed = Application.DocumentManager.MdiActiveDocument.Editor;
             return File.ReadAllLines(ZWTraffic_App.ConfigsPath +
                                   "\\Alteregos.ini");
 
