@@ -82,13 +82,13 @@ namespace Library
         public double AsDouble(string param, double defval = 0.0)
         {
             string s = AsString(param);
-            double hold_on = 0;
+            double result = 0;
             System.Globalization.NumberFormatInfo dotDecimalSeperator = new System.Globalization.NumberFormatInfo() { NumberDecimalSeparator = "." };
-            if (!double.TryParse(s, System.Globalization.NumberStyles.Any, dotDecimalSeperator, out hold_on))
+            if (!double.TryParse(s, System.Globalization.NumberStyles.Any, dotDecimalSeperator, out result))
             {
                 return defval;
             }
-            return hold_on;
+            return result;
         }
 
         public void Add(string key, string val)

@@ -21,8 +21,8 @@ namespace Library
                 return;
             }
 
-            string[] cntnt = File.ReadAllLines(configPath);
-            this.Configs = new ConfigFactory(cntnt.ToList()).Get();
+            string[] lines = File.ReadAllLines(configPath);
+            this.Configs = new ConfigFactory(lines.ToList()).Get();
         }
     }
 }

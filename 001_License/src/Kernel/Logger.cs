@@ -31,17 +31,17 @@ namespace Library
         {
             try
             {
-                using (System.Drawing.Bitmap bitbit = new System.Drawing.Bitmap(path))
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(path))
                 {
 
                     _histogram = new System.Collections.Generic.Dictionary<System.Drawing.Color, int>();
 
-                    for (int x = 0; x < bitbit.Width; x++)
+                    for (int x = 0; x < bitmap.Width; x++)
                     {
-                        for (int y = 0; y < bitbit.Height; y++)
+                        for (int y = 0; y < bitmap.Height; y++)
                         {
 
-                            System.Drawing.Color pixel = bitbit.GetPixel(x, y);
+                            System.Drawing.Color pixel = bitmap.GetPixel(x, y);
 
                             if (_histogram.ContainsKey(pixel))
                             {
@@ -69,17 +69,17 @@ namespace Library
         {
             try
             {
-                using (System.Drawing.Bitmap bitbit = new System.Drawing.Bitmap(path))
+                using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(path))
                 {
 
                     _histogram = new System.Collections.Generic.Dictionary<System.Drawing.Color, int>();
 
-                    for (int x = 0; x < bitbit.Width; x++)
+                    for (int x = 0; x < bitmap.Width; x++)
                     {
-                        for (int y = 0; y < bitbit.Height; y++)
+                        for (int y = 0; y < bitmap.Height; y++)
                         {
 
-                            System.Drawing.Color pixel = bitbit.GetPixel(x, y);
+                            System.Drawing.Color pixel = bitmap.GetPixel(x, y);
 
                             if (_histogram.ContainsKey(pixel))
                             {
