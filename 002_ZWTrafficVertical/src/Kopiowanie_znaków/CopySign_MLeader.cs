@@ -21,7 +21,7 @@ namespace Kopiowanie_znaków
 
             Editor ed = doc.Editor;
 
-            bool promit = true;
+            bool prompting = true;
 
             MLeader mleader = new MLeader();
             int leaderIndex = mleader.AddLeaderLine(miejsce);
@@ -48,14 +48,14 @@ namespace Kopiowanie_znaków
             pointOptions.BasePoint = miejsce;
             pointOptions.UseBasePoint = true;
 
-            while(promit)
+            while(prompting)
             {
                 PromptPointResult pointResult = ed.GetPoint(pointOptions);
                 pointOptions.BasePoint = pointResult.Value;
                
-                if (pointResult.Status != PromptStatus.OK) {promit = false;break; }
+                if (pointResult.Status != PromptStatus.OK) {prompting = false;break; }
                 
-                if (!promit) break;
+                if (!prompting) break;
                 collection.Add(pointResult.Value);
 
                 using (Transaction Tx = doc.TransactionManager.StartTransaction())

@@ -44,15 +44,15 @@ namespace Kopiowanie_znaków
             }
 
             Editor ed = doc.Editor;
-            PromptEntityResult Promit = ed.GetEntity(peo);
-            if (Promit.Status != PromptStatus.OK) return;
+            PromptEntityResult per = ed.GetEntity(peo);
+            if (per.Status != PromptStatus.OK) return;
 
             List<BlockReference> TopViews = new List<BlockReference>();
 
             ObjectIdCollection ids;
             using (Transaction tr = doc.TransactionManager.StartTransaction())
             {
-                ids = GroupReader.GetGroups(Promit.ObjectId, tr);
+                ids = GroupReader.GetGroups(per.ObjectId, tr);
 
                 Group gr;
                 try
@@ -73,11 +73,11 @@ namespace Kopiowanie_znaków
             SignFactory VSF = new SignFactory();
             SignDrawer SD = new SignDrawer();
 
-            VerticalSign Znak = new VerticalSign();
+            VerticalSign Znak;
 
             Group grupa;
             List<Group> listaGrup = new List<Group>();
-            Znak = VSF.createSign(Promit.ObjectId, texts, listaGrup, out grupa);
+            Znak = VSF.createSign(per.ObjectId, texts, listaGrup, out grupa);
             listaGrup.Add(grupa);
     
 

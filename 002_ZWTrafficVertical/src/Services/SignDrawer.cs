@@ -16,7 +16,7 @@ namespace ZWTraffic.Vertical.Services
 	{
 		public void Rysuj(VerticalSign znak, Library.ITextProvider txts)
 		{
-			Point3d DoUMiedzyNimi = Point3d.Origin;
+			Point3d pozycja = Point3d.Origin;
 			ObjectIdCollection objectR = new ObjectIdCollection();
 
 			BlockReference blockRef = null;
@@ -39,11 +39,11 @@ namespace ZWTraffic.Vertical.Services
 				BlockTableRecord btr;
 				JoinAsBlock(objectIdCol, out btr);
 
-				DoUMiedzyNimi = (trans.GetObject(objectIdCol[0], OpenMode.ForRead) as BlockReference).Position;
-				btr.Origin = DoUMiedzyNimi;
+				pozycja = (trans.GetObject(objectIdCol[0], OpenMode.ForRead) as BlockReference).Position;
+				btr.Origin = pozycja;
 
 				blockRef = new BlockReference(Point3d.Origin, btr.ObjectId);
-				((IBlockInserter)new BlockInserter(blockRef, space, trans)).Insert();
+				new BlockInserter(blockRef, space, trans).Insert();
 
 				JigMover moverT = new JigMover(blockRef);
 				if (!moverT.Evaluate())
@@ -70,7 +70,7 @@ namespace ZWTraffic.Vertical.Services
 						objectR.Add(L.Id);
 				}
 
-				DoUMiedzyNimi = blockRef.Position;
+				pozycja = blockRef.Position;
 				blockRef.Erase();
 				trans.Commit();
 			}
@@ -79,7 +79,7 @@ namespace ZWTraffic.Vertical.Services
 				MLeader mLeader;
 				using (Transaction trans = doc.Database.TransactionManager.StartTransaction())
 				{
-					mLeader = Kopiowanie_znaków.CopySign_MLeader.Draw(DoUMiedzyNimi, txts);
+					mLeader = Kopiowanie_znaków.CopySign_MLeader.Draw(pozycja, txts);
 					trans.Commit();
 				}
 				using (Transaction trans = doc.Database.TransactionManager.StartTransaction())

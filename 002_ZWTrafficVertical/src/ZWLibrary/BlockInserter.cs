@@ -2,15 +2,10 @@ using ZwSoft.ZwCAD.DatabaseServices;
 
 namespace ZWLibrary
 {
-    public interface IBlockInserter
-    {
-        void Insert();
-    }
-
     /// <summary>
     /// puts block reference into space
     /// </summary>
-    public class BlockInserter : IBlockInserter
+    public class BlockInserter
     {
         BlockReference _blockReference;
         ObjectId _spaceId;

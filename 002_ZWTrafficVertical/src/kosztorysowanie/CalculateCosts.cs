@@ -1,6 +1,5 @@
 using Library;
 using System.Collections.Generic;
-using System.ComponentModel.Design.Serialization;
 using ZwSoft.ZwCAD.ApplicationServices;
 using ZwSoft.ZwCAD.DatabaseServices;
 using ZwSoft.ZwCAD.EditorInput;
@@ -23,7 +22,6 @@ namespace kosztorysowanie
 
             foreach (BlockReference obiekt in Znak.TopViews)
             {
-                string BRname = obiekt.Name;
                 int ileObejmNaZnak = Clamps(obiekt, txts);
                 calkowitaObejma += ileObejmNaZnak * ObejmyPoTyleZnakow;
 

@@ -1,7 +1,6 @@
 using Library;
 using ZWLibrary;
 using ZwSoft.ZwCAD.ApplicationServices;
-using App = ZwSoft.ZwCAD.ApplicationServices.Application;
 using ZwSoft.ZwCAD.DatabaseServices;
 using ZwSoft.ZwCAD.EditorInput;
 

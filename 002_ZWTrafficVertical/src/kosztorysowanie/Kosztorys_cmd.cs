@@ -51,18 +51,18 @@ namespace kosztorysowanie
 
             pso.Keywords.Add(texts.get("IDS_Estimate_prompt_default"));
 
-            string rejectKeywords;
+            string keywords;
 
-            rejectKeywords = pso.Keywords.GetDisplayString(true);
+            keywords = pso.Keywords.GetDisplayString(true);
 
             pso.MessageForAdding =
                 texts.get("IDS_Estimate_prompt_adding")
-                + rejectKeywords;
+                + keywords;
 
 
             pso.MessageForRemoval =
                 texts.get("IDS_Estimate_prompt_removing") +               
-                rejectKeywords;
+                keywords;
 
             pso.KeywordInput +=
               delegate (object sender, SelectionTextInputEventArgs e)

@@ -86,10 +86,10 @@ namespace kosztorysowanie
                     {
                         string brname = BR.Name;
 
-                        if (rodzajDesc.Contains(brname)) Znak.Descriptions.Add(ent as BlockReference);
-                        else if (rodzajZnakow.Contains(brname)) Znak.TopViews.Add(ent as BlockReference);
-                        else if (rodzajState.Contains(brname)) Znak.States.Add(ent as BlockReference);
-                        else Znak.SideViews.Add(ent as BlockReference);
+                        if (rodzajDesc.Contains(brname)) Znak.Descriptions.Add(BR);
+                        else if (rodzajZnakow.Contains(brname)) Znak.TopViews.Add(BR);
+                        else if (rodzajState.Contains(brname)) Znak.States.Add(BR);
+                        else Znak.SideViews.Add(BR);
 
                     }
                     else if (ent is MLeader) Znak.MLeaders.Add(ent as MLeader);
